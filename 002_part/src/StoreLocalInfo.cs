@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public static class StoreLocalInfo  {
+
+	/// <summary>
+	/// Empty initializer; calling it has no effect.
+	/// </summary>
+	public static void Init(){
+	}
+
+}
