@@ -90,6 +90,13 @@ public class AdsManager : MonoBehaviour {
 				chartBoostManager.name = "Chartboost" ; 
 				chartBoostManager.AddComponent("Chartboost");
 			}
+
+			ChartboostSDK.Chartboost.didFailToLoadInterstitial += didFailToLoadInterstitialEvent;
+			ChartboostSDK.Chartboost.didDismissInterstitial += didDismissInterstitialEvent;
+			ChartboostSDK.Chartboost.didCloseInterstitial += didCloseInterstitialEvent;
+			ChartboostSDK.Chartboost.didClickInterstitial += didClickInterstitialEvent;
+			ChartboostSDK.Chartboost.didCacheInterstitial += didCacheInterstitialEvent;
+			ChartboostSDK.Chartboost.didShowInterstitial += didShowInterstitialEvent;
 			
 			ChartBoostLoadAd();
 

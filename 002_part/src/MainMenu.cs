@@ -401,8 +401,8 @@ public class MainMenu : MonoBehaviour
 				// GetInnerWorldAt(i-1) relies on the levels being added in the same order as the
 				// track table.
 				gatesList.Add(new WorldCompletionGate("world_comletion_gate_"+mapLevel.ID, timeWorld.GetInnerWorldAt(i-1).ID));
-				// Item ids are 1-based: track index 1 uses "unlocktrack2".
-				gatesList.Add(new PurchasableGate("purchasable_gate_" + mapLevel.ID, "unlocktrack"+(i+1)));
+				// The item is the track's store column: Track2 uses "unlocktrack2".
+				gatesList.Add(new PurchasableGate("purchasable_gate_" + mapLevel.ID, TrackManager.tracks[i,4]));
 				mapLevel.Gate = gatesList;
 			}
 			timeWorld.AddInnerWorld(mapLevel);

@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections;
 
+public delegate void OnScreenSizeChange();
+
 public class ScaleManager : MonoBehaviour {
 
 	private static ScaleManager instance;

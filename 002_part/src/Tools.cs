@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using Facebook.Unity;
 
+public delegate void OnGUIResize();
+
 public class Tools : MonoBehaviour {
 	#region Fields
 	

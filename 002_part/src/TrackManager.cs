@@ -123,7 +123,9 @@ public static class TrackManager
             if (tracks[i, 4] == _id)
             {
                 UnlockTrack(tracks[i, 0]);
-                ((World)SoomlaLevelUp.GetLevel(tracks [i, 0])).Gate.ForceOpen (true);
+                // Levels without a gate are already open.
+                if (((World)SoomlaLevelUp.GetLevel(tracks [i, 0])).Gate != null)
+                    ((World)SoomlaLevelUp.GetLevel(tracks [i, 0])).Gate.ForceOpen (true);
                 return;
             }
         }
@@ -144,10 +146,10 @@ public static class TrackManager
 
     public static void UnlockAllTracks()
     {
-        // Row 0 is unlocked in PlayerPrefs but its level gate is not forced open.
+        // Every track is unlocked in PlayerPrefs; levels without a gate are already open.
         for (int i = 0; i < tracks.Length / elements; i++)            
         {
-            if (i != 0) {
+            if (((World)SoomlaLevelUp.GetLevel (tracks [i, 0])).Gate != null) {
                 ((World)SoomlaLevelUp.GetLevel (tracks [i, 0])).Gate.ForceOpen (true);
             }
             UnlockTrack (tracks [i, 0]);
