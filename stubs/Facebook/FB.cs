@@ -1,7 +1,7 @@
 // Stand-in for the Facebook SDK (sign-in and social graph): it signs in the data file's user, and
-// FB.API answers on a later frame from that JSON data file (the FACEBOOK_DATA_FILE setting; a small
-// sample, graph.json, ships beside this file): the user with friends, the app's scores, a blank
-// picture per known id. A query it doesn't know answers an error.
+// FB.API answers a tenth of a second later from that JSON data file (the FACEBOOK_DATA_FILE setting;
+// a small sample, graph.json, ships beside this file): the user with friends, the app's scores, a
+// blank picture per known id. A query it doesn't know answers an error.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -55,7 +55,7 @@ namespace Facebook
 		public static void API(string query, HttpMethod method, FacebookDelegate callback)
 		{
 			FBResult result = IsLoggedIn ? Facebook.Unity.GraphData.Answer(query) : new FBResult { Error = "not signed in" };
-			Engine.Later(() => callback(result));
+			Engine.Later(() => callback(result), 3);
 		}
 
 		public static void AppRequest(string message, string title)
