@@ -77,28 +77,13 @@ namespace Soomla.Store
 			: base(name, description, itemId, purchaseType) { }
 	}
 
-	public class EquippableVG : LifetimeVG
-	{
-		public EquippableVG(string name, string description, string itemId, PurchaseType purchaseType)
-			: base(name, description, itemId, purchaseType) { }
-	}
+	public class EquippableVG { }
 
-	public class UpgradeVG : VirtualGood
-	{
-		public UpgradeVG(string name, string description, string itemId, PurchaseType purchaseType)
-			: base(name, description, itemId, purchaseType) { }
-	}
+	public class UpgradeVG { }
 
-	public class VirtualCurrency : VirtualItem
-	{
-		public VirtualCurrency(string name, string description, string itemId) : base(name, description, itemId) { }
-	}
+	public class VirtualCurrency { }
 
-	public class VirtualCurrencyPack : PurchasableVirtualItem
-	{
-		public VirtualCurrencyPack(string name, string description, string itemId, PurchaseType purchaseType)
-			: base(name, description, itemId, purchaseType) { }
-	}
+	public class VirtualCurrencyPack { }
 
 	public class VirtualCategory { }
 
