@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -21,7 +22,7 @@ public class PushTests : Play
 				NetworkStream stream = client.GetStream();
 				StringBuilder request = new StringBuilder();
 				byte[] buffer = new byte[4096];
-				while (!request.ToString().Contains("token="))
+				while (!Regex.IsMatch(request.ToString(), "\r\n\r\ntoken=APA91\\w{32}$"))
 					request.Append(Encoding.ASCII.GetString(buffer, 0, stream.Read(buffer, 0, buffer.Length)));
 				byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 2\r\nConnection: close\r\n\r\nok");
 				stream.Write(answer, 0, answer.Length);
@@ -31,9 +32,10 @@ public class PushTests : Play
 		try
 		{
 			string log = Start("wait 2");
-			string id = System.Text.RegularExpressions.Regex.Match(log, "Registered!!! (\\S+)").Groups[1].Value;
+			string id = Regex.Match(log, "Registered!!! (\\S+)").Groups[1].Value;
 			Assert.StartsWith("APA91", id);
 			Assert.True(received.Wait(5000));
+			Assert.Contains("Content-Type: application/x-www-form-urlencoded", received.Result);
 			Assert.StartsWith("POST /index/set-push-token/appid/com.zenlara.lugecrush ", received.Result);
 			Assert.EndsWith("token=" + id, received.Result);
 			Assert.Contains("GameServer SetPushToken: ok", log);

@@ -9,7 +9,8 @@ public class StoreTests : Play
 	[Fact]
 	public void AnUnpaidPurchaseShowsTheLoadingWindowAndLeavesTheItemLocked()
 	{
-		Start();
+		string start = Start();
+		Assert.True(start.IndexOf("Soomla Store Controller Intialized") > start.LastIndexOf("AdsManager RefreshNoAds"));
 		Assert.Contains("Loading", Run("click icon_noad\nlook"));
 		string back = Run("wait 0.2\nlook");
 		Assert.Contains("Store Purchase cancelled", back);
