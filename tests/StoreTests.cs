@@ -39,6 +39,10 @@ public class StoreTests : Play
 		Assert.True(TrackManager.IsTrackUnlock("Track2"));
 		Assert.False(TrackManager.IsTrackUnlock("Track4"));
 
+		StoreInventory.GiveItem(StoreAssets.UNLOCK_SOCHI_ID, 1);
+		Assert.DoesNotContain("Exception", Run("wait 0.1"));
+		Assert.True(TrackManager.IsTrackUnlock("Sochi"));
+
 		StoreInventory.GiveItem(StoreAssets.UNLOCK_ALL_TRACKS_ID, 1);
 		string all = Run("wait 0.1\nclick X\nclick icon_time_attack\nlook");
 		Assert.Equal(11, Count(all, "[icon_start_timeattack]"));
