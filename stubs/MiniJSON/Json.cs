@@ -1,7 +1,6 @@
-// Stand-in for the MiniJSON reader (outside code): a real JSON reader and writer handing on to
+// Stand-in for the MiniJSON reader (outside code): a real JSON reader handing on to
 // System.Text.Json. Objects come back as Dictionary<string, object>, arrays as List<object>, whole
 // numbers as long, other numbers as double.
-using System.Collections;
 using System.Collections.Generic;
 using System.Text.Json;
 
@@ -53,11 +52,6 @@ namespace MiniJSON
 				default:
 					return null;
 			}
-		}
-
-		public static string Serialize(object obj)
-		{
-			return JsonSerializer.Serialize(obj);
 		}
 	}
 }

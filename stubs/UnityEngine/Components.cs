@@ -14,8 +14,6 @@ namespace UnityEngine
 		internal bool paused;
 		internal List<KeyValuePair<AudioClip, float>> oneShots = new List<KeyValuePair<AudioClip, float>>();
 
-		public bool isPlaying { get { return playing && !paused; } }
-
 		// On a paused source, Play goes on from where it stopped.
 		public void Play()
 		{
@@ -60,7 +58,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public PhysicMaterial material;
-		public bool isTrigger;
 	}
 
 	public class BoxCollider : Collider { }

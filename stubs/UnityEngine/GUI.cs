@@ -246,8 +246,6 @@ namespace UnityEngine
 
 		public static void Label(Rect position, Texture image) { Record(new GUIContent(image)); }
 
-		public static void Label(Rect position, string text) { Record(new GUIContent(text)); }
-
 		public static void DrawTexture(Rect position, Texture image) { Record(new GUIContent(image)); }
 	}
 
@@ -267,12 +265,10 @@ namespace UnityEngine
 
 		public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Button(new GUIContent(text)); }
 		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Button(new GUIContent(text)); }
-		public static bool Button(Texture image, params GUILayoutOption[] options) { return GUI.Button(new GUIContent(image)); }
 		public static bool Button(Texture image, GUIStyle style, params GUILayoutOption[] options) { return GUI.Button(new GUIContent(image)); }
 		public static bool Button(GUIContent content, params GUILayoutOption[] options) { return GUI.Button(content); }
 		public static bool Button(GUIContent content, GUIStyle style, params GUILayoutOption[] options) { return GUI.Button(content); }
 
-		public static void Box(string text, params GUILayoutOption[] options) { GUI.Record(new GUIContent(text)); }
 		public static void Box(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Record(new GUIContent(text)); }
 		public static void Box(Texture image, GUIStyle style, params GUILayoutOption[] options) { GUI.Record(new GUIContent(image)); }
 		public static void Box(GUIContent content, GUIStyle style, params GUILayoutOption[] options) { GUI.Record(content); }

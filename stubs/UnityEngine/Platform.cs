@@ -186,7 +186,7 @@ namespace UnityEngine
 		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
 	}
 
-	// A real HTTP request: a GET, or a form POST when a form is given.
+	// A real HTTP request: the form is posted.
 	public sealed class WWW
 	{
 		static HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
@@ -196,8 +196,6 @@ namespace UnityEngine
 		public string text { get; private set; }
 		public string error { get; private set; }
 		public bool isDone { get { return request.IsCompleted; } }
-
-		public WWW(string url) : this(url, null) { }
 
 		public WWW(string url, WWWForm form)
 		{
@@ -209,9 +207,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				HttpResponseMessage response = form == null
-					? await client.GetAsync(url)
-					: await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
+				HttpResponseMessage response = await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
 				text = await response.Content.ReadAsStringAsync();
 				if (!response.IsSuccessStatusCode)
 					error = (int)response.StatusCode + " " + response.ReasonPhrase;
