@@ -136,7 +136,6 @@ namespace UnityEngine
 			if (e.TryGetProperty("fontSize", out v)) s.fontSize = v.GetInt32();
 			if (e.TryGetProperty("fixedWidth", out v)) s.fixedWidth = v.GetSingle();
 			if (e.TryGetProperty("fixedHeight", out v)) s.fixedHeight = v.GetSingle();
-			if (e.TryGetProperty("wordWrap", out v)) s.wordWrap = v.GetBoolean();
 			return s;
 		}
 	}
