@@ -20,7 +20,7 @@ public class FacebookTests : Play
 			"3", "<picture_100001>", "Alex", "850" }, Items(Window(look, 10)));
 		Assert.Equal(850, PlayerPrefs.GetInt("highscore"));
 
-		Assert.Contains("Facebook app request \"Luge Crush\": Come and race me on the ice!", Run("click Invite"));
+		Assert.Contains("Facebook app request \"Race me!\": Come and race me on the ice!", Run("click Invite"));
 		Assert.Null(Window(Run("click X\nlook"), 10));
 		Assert.Contains("[Sign out + fb_logo]", Run("click icon_options\nlook"));
 		Assert.Contains("[Sign in + fb_logo]", Run("click Sign out\nlook"));

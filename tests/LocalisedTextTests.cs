@@ -39,7 +39,7 @@ public class LocalisedTextTests : Play
 		Assert.Equal(string.Empty, text.GetTag("a"));
 		text.Put("en", "u", "{a} {zz} {b}");
 		Assert.Equal("1 {zz} {b}", text.GetTagged("u", "a", "1", "b", "2"));
-		Assert.Equal("I rode 42 points in Luge Crush!", text.GetTagged("share_arcade_title", "score", "42"));
+		Assert.Equal("I rode 42 points on the ice!", text.GetTagged("share_arcade_title", "score", "42"));
 	}
 
 	[Fact]

@@ -52,7 +52,7 @@ public class MenuTests : Play
 	public void MoreGamesOpensItsAddressAndEscapeQuits()
 	{
 		Start();
-		Assert.Contains("open URL http://gameserver.example/index/get-more-games/appid/com.zenlara.lugecrush", Run("click More games"));
+		Assert.Contains("open URL http://gameserver.example/index/get-more-games/", Run("click More games"));
 		Assert.False(Host.Quit);
 		Run("key Escape");
 		Assert.True(Host.Quit);

@@ -36,7 +36,7 @@ public class PushTests : Play
 			Assert.StartsWith("APA91", id);
 			Assert.True(received.Wait(5000));
 			Assert.Contains("Content-Type: application/x-www-form-urlencoded", received.Result);
-			Assert.StartsWith("POST /index/set-push-token/appid/com.zenlara.lugecrush ", received.Result);
+			Assert.StartsWith("POST /index/set-push-token ", received.Result);
 			Assert.EndsWith("token=" + id, received.Result);
 			Assert.Contains("GameServer SetPushToken: ok", log);
 		}

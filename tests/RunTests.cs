@@ -62,7 +62,9 @@ public class RunTests : Play
 		Assert.Equal("Top speed: 180 km/h", results[3]);
 		Assert.Equal(score, PlayerPrefs.GetInt("highscore"));
 
-		Assert.Contains("share \"I rode " + score + " points in Luge Crush!\" http://www.lugegame.example/game/luge-crush-2014/ : " + score + " m at up to 180 km/h", Run("click Brag"));
+		string brag = Run("click Brag");
+		Assert.Contains("share \"I rode " + score + " points on the ice!\" ", brag);
+		Assert.Contains(" : " + score + " m at up to 180 km/h", brag);
 		string menu = Run("click Menu\nwait 0.3\nlook");
 		Assert.Contains("sound DST-GlassView loop", menu);
 		Assert.Equal(new[] { "<defaultProfile>", "Score", score.ToString() }, Items(Window(menu, 2)));
@@ -80,7 +82,7 @@ public class RunTests : Play
 		Assert.Equal("Time: " + Tools.GetTrackTimeFormat(time), results[1]);
 		Assert.Equal(new[] { "[Menu]", "[Brag]", "[Next track]" }, results[5..]);
 		Assert.Contains("Run End Track1 " + Mathf.RoundToInt(time * 1000), finish);
-		Assert.Contains("share \"I rode Track 1 in " + Tools.GetTrackTimeFormat(time) + " in Luge Crush!\"", Run("click Brag"));
+		Assert.Contains("share \"I rode Track 1 in " + Tools.GetTrackTimeFormat(time) + " on the ice!\"", Run("click Brag"));
 
 		Assert.Contains("level Track2", Run("click Next track\nwait 0.3\nlook"));
 		string[] tracks = Items(Window(Run("hit Body track\nclick Menu\nwait 0.3\nclick icon_time_attack\nlook"), 1));

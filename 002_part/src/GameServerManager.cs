@@ -30,7 +30,7 @@ public class GameServerManager : MonoBehaviour {
 		string server = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://gameserver.example";
 		WWWForm form = new WWWForm();
 		form.AddField("token", registrationId);
-		WWW www = new WWW(server + "/index/set-push-token/appid/com.zenlara.lugecrush", form);
+		WWW www = new WWW(server + "/index/set-push-token", form);
 		yield return www;
 
 		if(www.error != null){
