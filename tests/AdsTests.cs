@@ -59,6 +59,17 @@ public class AdsTests : Play
 	}
 
 	[Fact]
+	public void AShownChartboostAdIsNoLongerCountedAsCached()
+	{
+		Start();
+		AdsManager.didCacheInterstitialEvent(ChartboostSDK.CBLocation.Default);
+		Assert.True(AdsManager.GetInstance().ShowChartBoostInterstitial());
+		AdsManager.didShowInterstitialEvent(ChartboostSDK.CBLocation.Default);
+		AdsManager.didDismissInterstitialEvent(ChartboostSDK.CBLocation.Default);
+		Assert.False(AdsManager.GetInstance().ShowChartBoostInterstitial());
+	}
+
+	[Fact]
 	public void TheAdMobBridgeKeepsItsFlagsAndFailsEveryLoadAtOnce()
 	{
 		bool failed = false;

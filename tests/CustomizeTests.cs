@@ -27,6 +27,7 @@ public class CustomizeTests : Play
 		string back = Run("click icon_back\nlook");
 		Assert.Contains("texture skin_default", back);
 		Assert.Contains("[icon_classic]", Window(back, 4));
+		Assert.Equal("Classic suit", Skin(Run("click icon_customize\nlook")));
 	}
 
 	[Fact]

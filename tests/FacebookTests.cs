@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -24,6 +25,16 @@ public class FacebookTests : Play
 		Assert.Null(Window(Run("click X\nlook"), 10));
 		Assert.Contains("[Sign out + fb_logo]", Run("click icon_options\nlook"));
 		Assert.Contains("[Sign in + fb_logo]", Run("click Sign out\nlook"));
+	}
+
+	[Fact]
+	public void OfflineTheProfileAndPictureAreAskedAgainAtMostThreeTimes()
+	{
+		Start("wait 2\nclick icon_leaderboard 2");
+		Environment.SetEnvironmentVariable("FACEBOOK_DATA_FILE", "missing.json");
+		string log = Run("wait 3");
+		Assert.Equal(4, Count(log, "APICallback"));
+		Assert.Equal(4, Count(log, "MyPictureCallback"));
 	}
 
 	[Fact]

@@ -43,11 +43,13 @@ public class LocalisedTextTests : Play
 	}
 
 	[Fact]
-	public void AStrayClosingBraceBeforeATagThrows()
+	public void AStrayClosingBraceBeforeATagIsKeptAndAnUnclosedTagThrows()
 	{
 		Probe text = Text();
 		text.Put("en", "v", "x } {a}");
-		Assert.Throws<Exception>(() => text.GetTagged("v", "a", "1"));
+		Assert.Equal("x } 1", text.GetTagged("v", "a", "1"));
+		text.Put("en", "w", "{a} {b");
+		Assert.Throws<Exception>(() => text.GetTagged("w", "a", "1"));
 	}
 
 	[Fact]

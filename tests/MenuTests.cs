@@ -1,5 +1,6 @@
 using System.Text.RegularExpressions;
 using Player;
+using UnityEngine;
 using Xunit;
 
 public class MenuTests : Play
@@ -22,7 +23,7 @@ public class MenuTests : Play
 		Start();
 		Assert.Contains("Thanks for playing!", Window(Run("click icon_help\nlook"), 20));
 		Assert.Null(Window(Run("click X\nlook"), 20));
-		Assert.Contains("[Restore purchases]", Window(Run("click icon_options\nlook"), 20));
+		Assert.Contains("[Restore purchases]", Window(Run("click icon_options\nlook"), 40));
 		Assert.Contains("A game by Zenlara", Window(Run("click Credits\nlook"), 30));
 		Assert.Null(Window(Run("click X 2\nlook"), 30));
 		string muted = Run("click icon_music_off\nlook");
@@ -65,9 +66,13 @@ public class MenuTests : Play
 		string narrow = Run("screen 768 1024\nwait 1\nlook");
 		Assert.Contains("Expand the window to resume.", Window(narrow, 1000));
 		Assert.Contains("window 5 \"\" (596, 284, 162x640)", narrow);
+		Texture2D background = Tools.GetGUISkin().GetStyle("loading").normal.background;
+		Run("wait 0.1");
+		Assert.Same(background, Tools.GetGUISkin().GetStyle("loading").normal.background);
 		string wide = Run("screen 1280 720\nwait 1\nlook");
 		Assert.Null(Window(wide, 1000));
 		Assert.Contains("window 5 \"\" (1000, 200, 270x450)", wide);
+		Assert.Contains("Expand the window to resume.", Window(Restart("screen 768 1024\nwait 2\nlook"), 1000));
 	}
 
 	static string Rotation(string look)

@@ -17,6 +17,7 @@ public abstract class Play : IDisposable
 		Directory.CreateDirectory(folder);
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(folder, "prefs.json"));
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:9");
+		Environment.SetEnvironmentVariable("FACEBOOK_DATA_FILE", null);
 		Host.Echo = false;
 	}
 

@@ -23,6 +23,7 @@ public class ToolsTests : Play
 		Assert.Equal(108, Tools.ScaleHeight(72, true));
 		Assert.Equal(192, Tools.ScaleWidth(128, true));
 		Assert.Equal(72, Tools.ScaleHeight(72));
+		Assert.Equal(new[] { 45, 45 }, new[] { Tools.GetGUISkin().button.fontSize, Tools.GetGUISkin().label.fontSize });
 	}
 
 	[Fact]

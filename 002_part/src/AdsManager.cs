@@ -460,7 +460,7 @@ public class AdsManager : MonoBehaviour {
 		Debug.Log("didShowInterstitialEvent: " + location +
 		          " " + instance.GetHashCode());
 
-		instance.chartBoostHasCachedAds = true;
+		instance.chartBoostHasCachedAds = false;
 
 	}
 	

@@ -44,6 +44,8 @@ public class LocalisedText
 			foreach (TextAsset dataFile in dataFiles)
 			{
 				Dictionary<string, object> data = Json.Deserialize(dataFile.text) as Dictionary<string, object>;
+				// A file that is not a JSON object is skipped, and the other languages still load.
+				if (data == null) continue;
 				Dictionary<string, string> dict = new Dictionary<string, string>();
 				foreach(string key in data.Keys)
 				{
@@ -57,6 +59,7 @@ public class LocalisedText
 				count ++;
 				m_Languages.Add(dataFile.name, dict);
 			}
+			Array.Resize(ref m_AvailableLanguages, count);
 			
 			
 		} 
@@ -233,9 +236,8 @@ public class LocalisedText
 		int Start = _Result.IndexOf('{');
 		while (Start >= 0)
 		{
-			// This finds the first closing brace in the whole text, not the first one after Start,
-			// so a stray '}' before the opening brace throws.
-			int End = _Result.IndexOf('}');
+			// The first closing brace after the opening one; a stray '}' before it is plain text.
+			int End = _Result.IndexOf('}', Start);
 			if (End < Start)
 			{
 				// this means that there is an unclosed tag

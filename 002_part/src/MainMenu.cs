@@ -54,6 +54,9 @@ public class MainMenu : MonoBehaviour
 	public static Texture2D UserTexture;
 	private string username;
 	private bool haveUserPicture;
+	private const int maxFBRetries = 3;
+	private int profileRetries;
+	private int pictureRetries;
 	private bool showFriendsGUI = false;
 	private bool showHelpGUI = false;
 	private bool showLeftMenuGUI = true;
@@ -471,12 +474,14 @@ public class MainMenu : MonoBehaviour
     }
 
 	private void GetFBProfileInfoAndFriends() {
+		profileRetries = 0;
 		// Requests the first name and up to 200 friends in one call; APICallback parses the
 		// profile and friends from the same text.
 		FB.API("/me?fields=id,first_name,friends.limit(200).fields(first_name,id)", HttpMethod.GET, APICallback);
 	}
 
 	private void GetFBProfilePicture() {
+		pictureRetries = 0;
 		FB.API(Util.GetPictureURL("me", 150, 150), HttpMethod.GET, MyPictureCallback);
 	}
 	
@@ -566,9 +571,10 @@ public class MainMenu : MonoBehaviour
         if (result.Error != null)
         {
             FbDebug.Error(result.Error);
-            // On error the request is retried with a friend limit of 100, each failure triggering
-            // one more retry with no cap.
-            FB.API("/me?fields=id,first_name,friends.limit(100).fields(first_name,id)", HttpMethod.GET, APICallback);
+            // On error the request is retried with a friend limit of 100, at most
+            // maxFBRetries times for each query.
+            if (profileRetries++ < maxFBRetries)
+                FB.API("/me?fields=id,first_name,friends.limit(100).fields(first_name,id)", HttpMethod.GET, APICallback);
             return;
         }
         profile = Util.DeserializeJSONProfile(result.Text);
@@ -607,8 +613,9 @@ public class MainMenu : MonoBehaviour
 	    FbDebug.Log("MyPictureCallback");
 	    if (result.Error != null) {
 			FbDebug.Error(result.Error);
-			// A failed picture request is retried at 300x300, again with no retry cap.
-			FB.API(Util.GetPictureURL("me", 300, 300), HttpMethod.GET, MyPictureCallback);
+			// A failed picture request is retried at 300x300, again at most maxFBRetries times.
+			if (pictureRetries++ < maxFBRetries)
+				FB.API(Util.GetPictureURL("me", 300, 300), HttpMethod.GET, MyPictureCallback);
 			return;
 		}
 		UserTexture = result.Texture;
@@ -860,8 +867,7 @@ public class MainMenu : MonoBehaviour
 			popupWindowRect = GUILayout.Window (20, popupWindowRect, HelpGui, "",darkBG);
 		}
 		if(showOptionsGUI){
-			// Options uses id 20 like help; both are only rarely opened at once.
-			popupWindowRect = GUILayout.Window (20, popupWindowRect, OptionsGui, "",darkBG);
+			popupWindowRect = GUILayout.Window (40, popupWindowRect, OptionsGui, "",darkBG);
 		}
 		if(showCreditsGUI){
 			popupWindowRect = GUILayout.Window (30, popupWindowRect, CreditsGui, "",darkBG);
@@ -1398,6 +1404,7 @@ public class MainMenu : MonoBehaviour
 			//revert original selected skin
 			Character = GameObject.FindGameObjectWithTag("Character");
 			Character.GetComponentInChildren<SkinnedMeshRenderer>().material.mainTexture=CharacterManager.GetSelectedSkinTexture();
+			skinDisplayed = CharacterManager.selectedSkinId;
 
 			showCustomizeGUI=false;
 			showLeftMenuGUI=true;
@@ -1448,6 +1455,7 @@ public class MainMenu : MonoBehaviour
 			if(!allTracksUnlocked && StoreManager.GetInstance().IsItemPurchased(StoreAssets.UNLOCK_ALL_TRACKS_ID))
 			{
 				TrackManager.UnlockAllTracks();
+				allTracksUnlocked = true;
 			}
 			RefreshTimeModeGUI();
 			showTimeModeGUI = true;

@@ -15,6 +15,7 @@ public class ScaleManager : MonoBehaviour {
 	public static OnScreenSizeChange onScreenSizeChanged;
 
 	bool showRatioWindows = false;
+	Texture2D background;
 	
 	//https://support.google.com/googleads/answer/6275293?hl=en
 	//three times the width: three times the high = 1,33333..
@@ -39,6 +40,8 @@ public class ScaleManager : MonoBehaviour {
 		//store the screen width
 		lastWidth = Screen.width;
 		lastHeight = Screen.height;      
+		// The size the game starts with is checked once here; later sizes on each change.
+		showRatioWindows = ((float)Screen.width / (float)Screen.height) < minimumRatio;
 		
 		// Polls every 0.3 seconds for the life of the object.
 		while (true) 
@@ -91,11 +94,13 @@ public class ScaleManager : MonoBehaviour {
 			GUIStyle backStyle = GUI.skin.GetStyle("loading");
 			backStyle.alignment = TextAnchor.MiddleCenter;
 
-			// A new texture is created on every OnGUI call while the window is shown.
-			Texture2D background = new Texture2D(1, 1);
-			background.wrapMode = TextureWrapMode.Repeat;
-			background.SetPixel(0, 0, Color.black);
-			background.Apply();
+			// The texture is created once, on the first OnGUI call that shows the window.
+			if(background == null){
+				background = new Texture2D(1, 1);
+				background.wrapMode = TextureWrapMode.Repeat;
+				background.SetPixel(0, 0, Color.black);
+				background.Apply();
+			}
 
 			backStyle.normal.background = background;
 

@@ -112,7 +112,10 @@ public class Splash : MonoBehaviour {
 
 		Debug.Log ("SPLASH StartGame");
 
-		// Sets a flag only; the actual load happens in the next Update.
+		// Sets a flag only; the actual load happens in the next Update. A late ad is no longer
+		// shown here.
+		AdsManager.GetInstance ().GenericInterstitialAdLoaded -= AdLoaded;
+		AdsManager.GetInstance ().GenericInterstitialAdFailToLoad -= AdFailToLoad;
 		startGame =	true;
 		waitForAdToLoad = false;
 	}

@@ -229,7 +229,6 @@ public class Tools : MonoBehaviour {
 		skin.FindStyle("buttonGPlus").fontSize  		= Mathf.RoundToInt((float)skin.FindStyle("buttonGPlus").fontSize/ targetScreenHeight * Screen.height);
 		skin.FindStyle("loading").fontSize  		= Mathf.RoundToInt((float)skin.FindStyle("loading").fontSize/ targetScreenHeight * Screen.height);
 		skin.FindStyle("buttonPlay").fontSize  		= Mathf.RoundToInt((float)skin.FindStyle("buttonPlay").fontSize/ targetScreenHeight * Screen.height);
-		skin.FindStyle("button").fontSize  		= Mathf.RoundToInt((float)skin.FindStyle("button").fontSize/ targetScreenHeight * Screen.height);
 		skin.FindStyle("textarea").fontSize  		= Mathf.RoundToInt((float)skin.FindStyle("textarea").fontSize/ targetScreenHeight * Screen.height);
 		skin.FindStyle("helpText").fontSize  		= Mathf.RoundToInt((float)skin.FindStyle("helpText").fontSize/ targetScreenHeight * Screen.height);
 		skin.FindStyle("statText").fontSize			= Mathf.RoundToInt((float)skin.FindStyle("statText").fontSize/ targetScreenHeight * Screen.height);

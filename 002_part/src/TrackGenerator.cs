@@ -267,6 +267,7 @@ public class TrackGenerator : MonoBehaviour
         {
             meshFilter = gameObject.GetComponent(typeof(MeshFilter)) as MeshFilter;
             meshFilter.sharedMesh.Clear();
+            Destroy(meshFilter.sharedMesh);
             meshFilter.sharedMesh = null;
             m = new Mesh();
             meshFilter.sharedMesh = m;
@@ -277,7 +278,7 @@ public class TrackGenerator : MonoBehaviour
         n = points.Length - 1; // points from the spline curve
 
         this.start = points[0];
-        this.end = points[n - 1];
+        this.end = points[n];
 
         // This equals trackPointNumber * (n + 1), one vertex per profile point per drawing point.
         // For example, 25 profile points and 101 drawing points give 2525 vertices.
@@ -319,7 +320,7 @@ public class TrackGenerator : MonoBehaviour
         m.vertices = vs;
         // cacluate the uv's for each vertex
         Vector2[] uvs = new Vector2[vs.Length];
-        for (int i = 0; i < uvs.Length - 1; i++)
+        for (int i = 0; i < uvs.Length; i++)
         {
             // The UVs are a top-down projection on world x/z, so the texture tiles by world
             // position along the track.

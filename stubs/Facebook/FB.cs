@@ -1,7 +1,8 @@
 // Stand-in for the Facebook SDK (sign-in and social graph): it signs in the data file's user, and
 // FB.API answers a tenth of a second later from that JSON data file (the FACEBOOK_DATA_FILE setting;
 // a small sample, graph.json, ships beside this file): the user with friends, the app's scores, a
-// blank picture per known id. A query it doesn't know answers an error.
+// blank picture per known id. A query it doesn't know answers an error, and so does every query
+// while the data file is missing, as when offline.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -54,8 +55,7 @@ namespace Facebook
 
 		public static void API(string query, HttpMethod method, FacebookDelegate callback)
 		{
-			FBResult result = IsLoggedIn ? Facebook.Unity.GraphData.Answer(query) : new FBResult { Error = "not signed in" };
-			Engine.Later(() => callback(result), 3);
+			Engine.Later(() => callback(IsLoggedIn ? Facebook.Unity.GraphData.Answer(query) : new FBResult { Error = "not signed in" }), 3);
 		}
 
 		public static void AppRequest(string message, string title)
@@ -82,15 +82,18 @@ namespace Facebook.Unity
 		{
 			get
 			{
-				string path = Environment.GetEnvironmentVariable("FACEBOOK_DATA_FILE") ?? Path.Combine(AppContext.BaseDirectory, "graph.json");
-				return JsonNode.Parse(File.ReadAllText(path));
+				return JsonNode.Parse(File.ReadAllText(DataPath));
 			}
 		}
 
-		internal static string UserId { get { return (string)Data["me"]["id"]; } }
+		static string DataPath { get { return Environment.GetEnvironmentVariable("FACEBOOK_DATA_FILE") ?? Path.Combine(AppContext.BaseDirectory, "graph.json"); } }
+
+		internal static string UserId { get { return File.Exists(DataPath) ? (string)Data["me"]["id"] : null; } }
 
 		internal static FBResult Answer(string query)
 		{
+			if (!File.Exists(DataPath))
+				return new FBResult { Error = "network unreachable" };
 			JsonNode data = Data;
 			JsonNode me = data["me"];
 			Match friends = Regex.Match(query, @"^/me\?fields=id,first_name,friends\.limit\((\d+)\)");
