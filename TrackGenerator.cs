@@ -63,8 +63,7 @@ public class TrackGenerator : MonoBehaviour
         float angle = 150;
         for(int i = 0; i < trackPointNumber; i++)
         {
-            // The 0.017453292 factor converts degrees to radians.
-            trackModel.Add(new Vector2(Mathf.Cos(angle * 0.017453292f) * radius, Mathf.Sin(angle * 0.017453292f) * radius));
+            trackModel.Add(new Vector2(Mathf.Cos(angle * Mathf.Deg2Rad) * radius, Mathf.Sin(angle * Mathf.Deg2Rad) * radius));
             angle += 10;
         }
 
