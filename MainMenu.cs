@@ -311,7 +311,7 @@ public class MainMenu : MonoBehaviour
         if (PlayerPrefs.HasKey("highscore"))
         {
             Level endlessLevel = SoomlaLevelUp.GetLevel(ARCADE_ENDLESS_LEVEL_ID);
-            endlessLevel.SetSingleScoreValue((double)PlayerPrefs.GetInt("highscore"));
+            endlessLevel.SetSingleScoreValue(PlayerPrefs.GetInt("highscore"));
             // The single score is reset with save enabled right after being set, which carries the
             // value into the stored record.
             endlessLevel.GetSingleScore().Reset(true);

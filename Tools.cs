@@ -144,11 +144,11 @@ public class Tools : MonoBehaviour {
 	{
 		Texture2D result = new Texture2D(targetWidth, targetHeight, source.format, true);
 		Color[] rpixels  = result.GetPixels(0);
-		float incX = ((float)1 / targetWidth);
-		float incY = ((float)1 / targetHeight);
+		float incX = 1f / targetWidth;
+		float incY = 1f / targetHeight;
 		for(int px = 0; px < rpixels.Length; px++) 
 		{
-        	rpixels[px] = source.GetPixelBilinear(incX * ((float)px % targetWidth), incY * ((float)Mathf.Floor(px / targetWidth)));
+        	rpixels[px] = source.GetPixelBilinear(incX * ((float)px % targetWidth), incY * Mathf.Floor(px / targetWidth));
 		}
 		result.SetPixels(rpixels,0);
 		result.Apply();

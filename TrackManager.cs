@@ -124,8 +124,8 @@ public static class TrackManager
             {
                 UnlockTrack(tracks[i, 0]);
                 // Levels without a gate are already open.
-                if (((World)SoomlaLevelUp.GetLevel(tracks [i, 0])).Gate != null)
-                    ((World)SoomlaLevelUp.GetLevel(tracks [i, 0])).Gate.ForceOpen (true);
+                if (SoomlaLevelUp.GetLevel(tracks [i, 0]).Gate != null)
+                    SoomlaLevelUp.GetLevel(tracks [i, 0]).Gate.ForceOpen (true);
                 return;
             }
         }
@@ -149,8 +149,8 @@ public static class TrackManager
         // Every track is unlocked in PlayerPrefs; levels without a gate are already open.
         for (int i = 0; i < tracks.Length / elements; i++)            
         {
-            if (((World)SoomlaLevelUp.GetLevel (tracks [i, 0])).Gate != null) {
-                ((World)SoomlaLevelUp.GetLevel (tracks [i, 0])).Gate.ForceOpen (true);
+            if (SoomlaLevelUp.GetLevel (tracks [i, 0]).Gate != null) {
+                SoomlaLevelUp.GetLevel (tracks [i, 0]).Gate.ForceOpen (true);
             }
             UnlockTrack (tracks [i, 0]);
         }
