@@ -1,4 +1,4 @@
-// The player's levels: each made of just the objects the game's code looks up or that start a job
+// The player's levels: each made of just the objects the game's code looks up or whose behaviours the game runs
 // (the engine's scene files are not written).
 using UnityEngine;
 
